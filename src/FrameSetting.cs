@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class FrameSetting : MonoBehaviour {
+
+    public float targetRatio = 0.5625f;  // 16:9
+
+    public void InitFameSetting()
+    {
+        Application.targetFrameRate = 60;
+
+        Debug.logger.logEnabled = false;
+    }
+}

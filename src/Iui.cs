@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public abstract class Iui : MonoBehaviour
+{
+    public virtual void B_Button()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+[System.Serializable]
+public class SaveData
+{
+    public int x;
+    public int y;
+    public int color;
+    public int item;
+}

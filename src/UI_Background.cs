@@ -1,0 +1,6 @@
+public class UI_Background : Iui
+{
+    public override void B_Button()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UI_GameObject : MonoBehaviour
+{
+    public GameObject topIcon;
+    public GameObject badge;
+}

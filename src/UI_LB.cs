@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UI_LB : Iui
+{
+    public override void B_Button()
+    {
+        C_GPGS.instance.ShowLeaderBoard();
+    }
+}
