@@ -316,7 +316,7 @@ public class C_Grid : MonoBehaviour
             {
                 if(!includeItem)
                 {
-                    if(b.GetItems() == Enum.Items.Basic)
+                    if(b.GetItems() == Enum.Items.Normal)
                     {
                         velocityY = b.transform.position.y;
                         ball = b;
@@ -388,11 +388,11 @@ public class C_Grid : MonoBehaviour
         {
             if (cell.Ball != null)
             {
-                if(cell.Ball.GetBallColor() == color || cell.Ball.GetBallColor() == Enum.BallColors.Rainbow)
+                if(cell.Ball.GetBallColor() == color || cell.Ball.GetBallColor() == Enum.BallColors.All)
                 {
                     if (cell.Ball.GetItems() != Enum.Items.Splash)
                     {
-                        if (cell.Ball.GetBallColor() == Enum.BallColors.Rainbow)
+                        if (cell.Ball.GetBallColor() == Enum.BallColors.All)
                         {
                             includeRainbowBall = true;
                         }
