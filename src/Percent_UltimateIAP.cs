@@ -189,7 +189,7 @@ public class Percent_UltimateIAP : MonoBehaviour
         });
         popup.Show();
     }
-    void OnBillingConnectFinishedAction(UM_BillingConnectionResult result)
+    protected void OnBillingConnectFinishedAction(UM_BillingConnectionResult result)
     {
         UM_InAppPurchaseManager.Client.OnServiceConnected -= OnBillingConnectFinishedAction;
 
