@@ -59,16 +59,16 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void ShotBurstsThreeOfAColourScoresAndPushesTheBoardDown()
+    public void ShotBurstsThreeOfAColourDropsLooseBubblesAndPushesTheBoardDown()
     {
-        Resume(TopRowAnd((0, 13, Red, Normal), (5, 13, Red, Normal), (6, 13, Red, Normal)));
+        Resume(TopRowAnd((0, 13, Red, Normal), (5, 13, Red, Normal), (6, 13, Red, Normal), (5, 12, Blue, Normal)));
         float pivotY = C_Ball.instance.PivotGrid.position.y;
         string savedMap = PlayerPrefs.GetString("Map");
 
         Shoot(0, 13, 1, 0);
 
-        Assert.Equal(3, (int)C_Data.instance.Score);
-        Assert.False(Occupied(4, 13) || Occupied(5, 13) || Occupied(6, 13));
+        Assert.Equal(3 + 1, (int)C_Data.instance.Score);
+        Assert.False(Occupied(4, 13) || Occupied(5, 13) || Occupied(6, 13) || Occupied(5, 12));
         Assert.Equal(1, (int)C_Data.instance.ShootBubble);
         Assert.Equal(2, C_Ball.instance.countPushDown);
         Assert.Equal(pivotY - 2 * 1.26f, C_Ball.instance.PivotGrid.position.y, 3);
