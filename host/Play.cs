@@ -145,7 +145,7 @@ namespace Host
                 TextMeshPro tmp = go.GetComponent<TextMeshPro>();
                 Image image = go.GetComponent<Image>();
                 if (ball != null)
-                    sb.AppendLine($"bubble {go.name} grid ({ball.x}, {ball.y}) at {(Vector2)go.transform.position} {ball.GetBallColor()} {ball.GetItems()}{(ball.Touchable ? " touchable" : "")}");
+                    sb.AppendLine($"bubble {go.name} grid ({ball.x}, {ball.y}) at {(Vector2)go.transform.position} {ball.GetBallColor()} {ball.GetItems()}{(ball.Touchable ? " touchable" : "")} alpha {ball.spriteRenderer.color.a:0.00}");
                 else if (go.GetComponent<Iui>() != null)
                     sb.AppendLine($"button {where}");
                 else if (tm != null && tm.color.a > 0)
