@@ -424,7 +424,7 @@ public class JobTests : GameTest
     public void ClearDataDeletesAllPrefsOnQuit()
     {
         Play.Start(1, prefsFile, clearData: true);
-        Assert.True(PlayerPrefs.HasKey("RateUsCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("RateUsCount"));
         Play.Run("quit");
         Assert.Equal("{}", File.ReadAllText(prefsFile));
     }

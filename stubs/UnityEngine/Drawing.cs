@@ -34,7 +34,6 @@ namespace UnityEngine
     {
         readonly Vector3[] positions = new Vector3[2];
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public class TextMesh : Component
@@ -64,7 +63,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     }
 
     public class GUIStyle

@@ -239,7 +239,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float time => (float)now;
         public static float realtimeSinceStartup => (float)unscaledNow;
 
         internal static void Reset()
