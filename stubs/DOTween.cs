@@ -142,49 +142,39 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static float Lerp(float a, float b, float f) => a + (b - a) * f;
-
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration)
+        /// <summary>From the value at the tween's start to the end value.</summary>
+        static Tweener To(object target, float duration, Func<float> get, Action<float> set, float endValue)
         {
             float from = 0;
-            return DOTween.To(t, duration, () => from = t.position.x, f => { Vector3 p = t.position; p.x = Lerp(from, endValue, f); t.position = p; });
+            return DOTween.To(target, duration, () => from = get(), f => set(from + (endValue - from) * f));
         }
 
-        public static Tweener DOMoveY(this Transform t, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(t, duration, () => from = t.position.y, f => { Vector3 p = t.position; p.y = Lerp(from, endValue, f); t.position = p; });
-        }
-
-        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(t, duration, () => from = t.localPosition.x, f => t.localPosition.x = Lerp(from, endValue, f));
-        }
-
-        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(t, duration, () => from = t.localPosition.y, f => t.localPosition.y = Lerp(from, endValue, f));
-        }
-
-        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration)
+        static Tweener To(object target, float duration, Func<Vector3> get, Action<Vector3> set, Vector3 endValue)
         {
             Vector3 from = Vector3.zero;
-            return DOTween.To(t, duration, () => from = t.localPosition, f => t.localPosition = Vector3.LerpUnclamped(from, endValue, f));
+            return DOTween.To(target, duration, () => from = get(), f => set(Vector3.LerpUnclamped(from, endValue, f)));
         }
 
-        public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
-        {
-            Vector3 from = Vector3.zero;
-            return DOTween.To(t, duration, () => from = t.localScale, f => t.localScale = Vector3.LerpUnclamped(from, endValue, f));
-        }
+        public static Tweener DOMoveX(this Transform t, float endValue, float duration) =>
+            To(t, duration, () => t.position.x, v => t.position = new Vector3(v, t.position.y, t.position.z), endValue);
 
-        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration)
-        {
-            Vector3 from = Vector3.zero;
-            return DOTween.To(t, duration, () => from = t.eulerAngles, f => t.eulerAngles = Vector3.LerpUnclamped(from, endValue, f));
-        }
+        public static Tweener DOMoveY(this Transform t, float endValue, float duration) =>
+            To(t, duration, () => t.position.y, v => t.position = new Vector3(t.position.x, v, t.position.z), endValue);
+
+        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration) =>
+            To(t, duration, () => t.localPosition.x, v => t.localPosition.x = v, endValue);
+
+        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration) =>
+            To(t, duration, () => t.localPosition.y, v => t.localPosition.y = v, endValue);
+
+        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration) =>
+            To(t, duration, () => t.localPosition, v => t.localPosition = v, endValue);
+
+        public static Tweener DOScale(this Transform t, Vector3 endValue, float duration) =>
+            To(t, duration, () => t.localScale, v => t.localScale = v, endValue);
+
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration) =>
+            To(t, duration, () => t.eulerAngles, v => t.eulerAngles = v, endValue);
 
         /// <summary>Shakes around the start scale and ends at it.</summary>
         public static Tweener DOShakeScale(this Transform t, float duration, float strength, int vibrato, float randomness)
@@ -197,17 +187,11 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(r, duration, () => from = r.color.a, f => r.color = WithAlpha(r.color, Lerp(from, endValue, f)));
-        }
+        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration) =>
+            To(r, duration, () => r.color.a, v => r.color = WithAlpha(r.color, v), endValue);
 
-        public static Tweener DOFade(this Image image, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(image, duration, () => from = image.color.a, f => image.color = WithAlpha(image.color, Lerp(from, endValue, f)));
-        }
+        public static Tweener DOFade(this Image image, float endValue, float duration) =>
+            To(image, duration, () => image.color.a, v => image.color = WithAlpha(image.color, v), endValue);
 
         public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
         {
@@ -215,17 +199,11 @@ namespace DG.Tweening
             return DOTween.To(r, duration, () => from = r.color, f => r.color = Color.LerpUnclamped(from, endValue, f));
         }
 
-        public static Tweener DOFillAmount(this Image image, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(image, duration, () => from = image.fillAmount, f => image.fillAmount = Lerp(from, endValue, f));
-        }
+        public static Tweener DOFillAmount(this Image image, float endValue, float duration) =>
+            To(image, duration, () => image.fillAmount, v => image.fillAmount = v, endValue);
 
-        public static Tweener DOTime(this TrailRenderer r, float endValue, float duration)
-        {
-            float from = 0;
-            return DOTween.To(r, duration, () => from = r.time, f => r.time = Lerp(from, endValue, f));
-        }
+        public static Tweener DOTime(this TrailRenderer r, float endValue, float duration) =>
+            To(r, duration, () => r.time, v => r.time = v, endValue);
 
         /// <summary>Kills the tweens whose target is this.</summary>
         public static int DOKill(this Component target, bool complete = false)
