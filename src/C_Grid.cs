@@ -12,6 +12,7 @@ public class C_Grid : MonoBehaviour
     private GridCell[,] generatedGridWithBalls;
     private int _gridSizeX;
     private int _gridSizeY;
+    private int _initGridSizeY;
     private float _cellSizeX;
     private float _cellSizeY;
     
@@ -28,6 +29,7 @@ public class C_Grid : MonoBehaviour
     {
         _gridSizeX = level.GetInitGridColumn(); // 한 라인에 들어갈수있는 버블
         _gridSizeY = level.GetInitGridRow();
+        _initGridSizeY = _gridSizeY;
         _cellSizeX = 1.4f; // 버블 하나의 지름 x축
         _cellSizeY = 1.26f; // 버블 하나의 지름 y축
                             // 2d array
@@ -202,7 +204,7 @@ public class C_Grid : MonoBehaviour
         if(C_Data.instance.MaximumY >= _gridSizeY)
         {
             C_Data.instance.MoreSizeCount++;
-            _gridSizeY = _gridSizeY * C_Data.instance.MoreSizeCount;
+            _gridSizeY = _initGridSizeY * C_Data.instance.MoreSizeCount;
             ResizeBidimArrayWithElements<GridCell>(ref this.generatedGridWithBalls, this._gridSizeX, this._gridSizeY);
         }
         
@@ -275,7 +277,7 @@ public class C_Grid : MonoBehaviour
         if(bottomY >= _gridSizeY)
         {
             C_Data.instance.MoreSizeCount++;
-            _gridSizeY = _gridSizeY * C_Data.instance.MoreSizeCount;
+            _gridSizeY = _initGridSizeY * C_Data.instance.MoreSizeCount;
             ResizeBidimArrayWithElements<GridCell>(ref this.generatedGridWithBalls, this._gridSizeX, this._gridSizeY);
         }
 

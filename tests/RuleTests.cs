@@ -74,6 +74,7 @@ public class RuleTests : GameTest
         Assert.Equal(9, C_Ball.instance.ballList.Count);
         Shoot(0, 37, 0, -1);
         Assert.Equal(3, (int)C_Data.instance.MoreSizeCount);
+        Assert.Equal(60, C_Grid.instance.GetGridSizeY());
         Assert.Contains(C_Ball.instance.ballList, b => b.y == 40);
         Assert.Equal(41, (int)C_Data.instance.MaximumY);
     }
