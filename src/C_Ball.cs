@@ -524,15 +524,16 @@ public class C_Ball : MonoBehaviour
                     item.CheckSelfTouchable();
                 }
                 C_Grid.instance.SaveGrid();
+                C_Game.instance.gameState = Enum.Game.Playing;
             }
-            C_Game.instance.gameState = Enum.Game.Playing;
         });
         pushDownCoroutine = null;
     }
 
     void Defense()
     {
-        C_Game.instance.gameState = Enum.Game.Playing;
+        if (C_Game.instance.gameState != Enum.Game.GameOver)
+            C_Game.instance.gameState = Enum.Game.Playing;
     }
     // 밀어서 내려갔을 때 빈곳 채우기
     private void MakeMoreBall()

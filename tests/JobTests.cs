@@ -169,6 +169,7 @@ public class JobTests : GameTest
 
         Shoot(0, 13, 0, -1);
         Assert.True(Active("OnemoreUI"));
+        Assert.Equal(Enum.Game.GameOver, C_Game.instance.gameState);
         Assert.False(C_Data.instance.InGame);
         Assert.Contains("[sound] gameEnd", Printed);
     }
