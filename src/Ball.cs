@@ -176,8 +176,8 @@ public class Ball : MonoBehaviour
 
             superBall1.time = 5;
             superBall2.time = 5;
-            // The two streaks swing to ±0.69 local X and back every 0.1 s without end, while their
-            // trail time drops from 5 to 0 over 2 s.
+            // The two streaks swing to ±0.69 local X and back every 0.1 s until the bubble is disabled,
+            // while their trail time drops from 5 to 0 over 2 s.
             superBall1.transform.DOLocalMoveX(-0.69f, 0.1f).SetLoops(-1, LoopType.Yoyo);
             superBall2.transform.DOLocalMoveX(0.69f, 0.1f).SetLoops(-1, LoopType.Yoyo);
             superBall1.DOTime(0f, 2f);
@@ -379,7 +379,7 @@ public class Ball : MonoBehaviour
         C_Grid.instance.RemoveBallFromGridCell(GetGridPosition());
         // A burst is spawned only if the bomb pool returns an object; the fade-out and the later
         // deactivation happen either way.
-        if (C_Ball.instance.bombPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out bomb))
+        if (C_Ball.instance.bombPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out bomb))
         {
             var bombBall = bomb.GetComponent<ParticleSystem>().main;
             bombBall.startColor = GetParticleColor(GetBallColor());
@@ -423,7 +423,7 @@ public class Ball : MonoBehaviour
 
         FadeOut();
         C_Grid.instance.RemoveBallFromGridCell(GetGridPosition());
-        if (C_Ball.instance.bombPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out bomb))
+        if (C_Ball.instance.bombPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out bomb))
         {
             var bombBall = bomb.GetComponent<ParticleSystem>().main;
             bombBall.startColor = GetParticleColor(GetBallColor());
@@ -648,7 +648,7 @@ public class Ball : MonoBehaviour
 
         // A pooled glow is tinted with the bubble colour, scaled randomly between 2 and 4, and
         // faded out over 4 s.
-        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out particle))
+        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out particle))
         {
             var sr = particle.GetComponent<SpriteRenderer>();
             sr.color = GetRealColor(GetBallColor());
@@ -690,7 +690,7 @@ public class Ball : MonoBehaviour
         C_Ball.instance.ballList.Add(this);
 
         // The colour here is still All from SetItems, so GetRealColor gives a white glow.
-        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out particle))
+        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out particle))
         {
             var sr = particle.GetComponent<SpriteRenderer>();
             sr.color = GetRealColor(GetBallColor());
@@ -760,7 +760,7 @@ public class Ball : MonoBehaviour
 
         C_Ball.instance.ballList.Add(this);
 
-        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out particle))
+        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out particle))
         {
             var sr = particle.GetComponent<SpriteRenderer>();
             sr.color = GetRealColor(GetBallColor());
@@ -796,7 +796,7 @@ public class Ball : MonoBehaviour
 
         FixPosition();
 
-        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, new Quaternion(0, 0, 0, 0), out particle))
+        if (C_Ball.instance.backgroundLightPools.TryGetNextObject(gameObject.transform.position, Quaternion.identity, out particle))
         {
             var sr = particle.GetComponent<SpriteRenderer>();
             sr.color = GetRealColor(GetBallColor());
@@ -862,12 +862,14 @@ public class Ball : MonoBehaviour
 
     /// <summary>
     /// Resets the object to a resting normal bubble on the "Ball" layer so it can be used again.
-    /// Only tweens on this transform are killed.
+    /// Tweens on this transform and on the two super streaks are killed.
     /// </summary>
     void OnDisable()
     {
         FixPosition();
         transform.DOKill();
+        superBall1.transform.DOKill();
+        superBall2.transform.DOKill();
         gameObject.layer = LayerMask.NameToLayer("Ball");
         Touchable = true;
         isMoving = false;

@@ -162,7 +162,7 @@ public class C_Ball : MonoBehaviour
     {
         GameObject ball;
 
-        if (ballPools.TryGetNextObject(Vector3.zero, new Quaternion(0, 0, 0, 0), out ball))
+        if (ballPools.TryGetNextObject(Vector3.zero, Quaternion.identity, out ball))
         {
             ball.transform.localScale = new Vector3(0.9f, 0.9f, 1);
             ball.transform.localPosition = new Vector3(-1000, 0, 0);
@@ -300,7 +300,7 @@ public class C_Ball : MonoBehaviour
 
         foreach (GridCell cell in listNeighbor)
         {
-            if (cell.Ball != null && lightPools.TryGetNextObject(ball.transform.position, new Quaternion(0, 0, 0, 0), out lightRenderer))
+            if (cell.Ball != null && lightPools.TryGetNextObject(ball.transform.position, Quaternion.identity, out lightRenderer))
             {
                 lightRenderer.GetComponent<LightParticle>().SetPosition(ball.transform.position, cell.Ball.transform.position);
             }

@@ -20,10 +20,10 @@ public class C_Controller : MonoBehaviour {
         float x = Screen.width;
         float y = Screen.height;
 
-        if (x >= 1440)
-            Screen.SetResolution((int)(x / 1.5f), (int)(y / 1.5f), true);
-        else if(x>= 1920)
+        if (x >= 1920)
             Screen.SetResolution((int)(x / 1.2f), (int)(y / 1.2f), true);
+        else if(x>= 1440)
+            Screen.SetResolution((int)(x / 1.5f), (int)(y / 1.5f), true);
 
         yield return new WaitForSeconds(0.5f);
         C_Scene.instance.GoToGame();

@@ -208,7 +208,7 @@ public class C_Grid : MonoBehaviour
             ResizeBidimArrayWithElements<GridCell>(ref this.generatedGridWithBalls, this._gridSizeX, this._gridSizeY);
         }
         
-        for (int x = 0; x < _gridSizeX - 1; ++x)
+        for (int x = 0; x < _gridSizeX - C_Data.instance.MaximumY % 2; ++x)
         {
           listGridCell.Add(generatedGridWithBalls[x, C_Data.instance.MaximumY]);
         }
@@ -339,7 +339,7 @@ public class C_Grid : MonoBehaviour
       List<Ball> listBall = new List<Ball>();
       if(!onlyBallList)
       {
-        C_Ball.instance.verticalParticlePools.TryGetNextObject(new Vector3(0.0f, ball.transform.position.y, 0.0f), new Quaternion(0, 0, 0, 0));
+        C_Ball.instance.verticalParticlePools.TryGetNextObject(new Vector3(0.0f, ball.transform.position.y, 0.0f), Quaternion.identity);
       }
 
       foreach (Ball b in C_Ball.instance.ballList)

@@ -211,7 +211,8 @@ public class UI_Game : MonoBehaviour
     {
         creditUI.SetActive(false);
         gameOverUI.SetActive(true);
-        gameOverUiObject.badge.SetActive(true);
+        if (!C_Data.instance.NoAds)
+            gameOverUiObject.badge.SetActive(true);
     }
     public void ActiveOnemoreUI()
     {
@@ -266,7 +267,8 @@ public class UI_Game : MonoBehaviour
         deadLine.SetActive(false);
         gameOverUI.SetActive(true);
         gameUiObject.badge.SetActive(false);
-        gameOverUiObject.badge.SetActive(true);
+        if (!C_Data.instance.NoAds)
+            gameOverUiObject.badge.SetActive(true);
         C_Data.instance.InGame = false;
         C_Data.instance.Score = 0;
         Sequence seq = DOTween.Sequence();

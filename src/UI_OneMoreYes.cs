@@ -11,9 +11,9 @@ public class UI_OneMoreYes : Iui {
     {
         if (!touch)
         {
-            touch = true;
             if (IronSource.Agent.isRewardedVideoAvailable())
             {
+                touch = true;
                 C_AD.instance.ShowRewardedVideo();
             }
         }

@@ -28,7 +28,7 @@ public class Wall : MonoBehaviour
         {
             ball = col.gameObject.GetComponent<Ball>();
             ball.checkWall = true;
-            if (C_Ball.instance.backgroundLightPools.TryGetNextObject(col.gameObject.transform.position, new Quaternion(0, 0, 0, 0), out particle))
+            if (C_Ball.instance.backgroundLightPools.TryGetNextObject(col.gameObject.transform.position, Quaternion.identity, out particle))
             {
                 spriteRenderer = particle.GetComponent<SpriteRenderer>();
                 spriteRenderer.color = ball.GetRealColor(ball.GetBallColor());

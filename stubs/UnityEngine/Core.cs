@@ -57,6 +57,7 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             double half = angle * Mathf.Deg2Rad / 2;
