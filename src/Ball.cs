@@ -33,7 +33,7 @@ public class Ball : MonoBehaviour
     /// </summary>
     private GridCell _gridPosition;
     private Rigidbody2D _rigidBody;
-    private CircleCollider2D ccd;
+    private CircleCollider2D _circleCollider;
 
     /// <summary>
     /// Cached waits so the coroutines do not allocate a new WaitForSeconds on every run.
@@ -43,8 +43,6 @@ public class Ball : MonoBehaviour
     private WaitForSeconds removeBallTime = new WaitForSeconds(1.2f);
 
     private bool touchable;
-
-    private RaycastHit2D[] hit;
 
     private Enum.BallColors _color;
     private Enum.Items _item;
@@ -114,7 +112,7 @@ public class Ball : MonoBehaviour
     void Awake()
     {
         Touchable = true;
-        ccd = GetComponent<CircleCollider2D>();
+        _circleCollider = GetComponent<CircleCollider2D>();
         _rigidBody = GetComponent<Rigidbody2D>();
         trailRenderer.sortingLayerName = "UNIT";
         trailRenderer.sortingOrder = 1;
@@ -168,7 +166,7 @@ public class Ball : MonoBehaviour
         if (_item == Enum.Items.Super)
         {
             gameObject.layer = LayerMask.NameToLayer("Super");
-            ccd.isTrigger = true;
+            _circleCollider.isTrigger = true;
             superParticle.SetActive(true);
             superParticle.GetComponent<SuperParticle>().SetRotation(force.normalized);
             superBall1.gameObject.SetActive(true);
@@ -806,8 +804,7 @@ public class Ball : MonoBehaviour
         }
 
         C_Ball.instance.ballList.Add(this);
-        var b = col.gameObject.GetComponent<Ball>();
-        C_Ball.instance.AssignBulletToGrid(this, b.GetGridPosition());
+        C_Ball.instance.AssignBulletToGrid(this, col.gameObject.GetComponent<Ball>().GetGridPosition());
         C_Ball.instance.StartCoroutine(C_Ball.instance.ExplodeVertical(this, false));
 
         isMoving = false;
@@ -873,7 +870,7 @@ public class Ball : MonoBehaviour
         gameObject.layer = LayerMask.NameToLayer("Ball");
         Touchable = true;
         isMoving = false;
-        ccd.isTrigger = false;
+        _circleCollider.isTrigger = false;
         checkWall = false;
         edge = false;
         shootParticle1.SetActive(false);

@@ -73,10 +73,6 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    public struct RaycastHit2D
-    {
-    }
-
     public static class LayerMask
     {
         /// <summary>Built-in names; the project's settings (the host) name its own layers.</summary>
