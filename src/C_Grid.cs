@@ -92,9 +92,9 @@ public class C_Grid : MonoBehaviour
     public Vector3 TransformGridToVectorPosition(int x, int y)
     {
         float offset = y % 2 == 0 ? 0 : _cellSizeX / 2;
-        float velocityX = offset + x * _cellSizeX + _cellSizeX / 2;
-        float velocityY = y * _cellSizeY + _cellSizeY / 2;
-        return new Vector3(velocityX, velocityY, 0);
+        float positionX = offset + x * _cellSizeX + _cellSizeX / 2;
+        float positionY = y * _cellSizeY + _cellSizeY / 2;
+        return new Vector3(positionX, positionY, 0);
     }
 
     public GridCell RegisterBall(int x, int y, Ball ball)
@@ -310,23 +310,23 @@ public class C_Grid : MonoBehaviour
 
     public Ball FindHighestBallPosition(bool includeItem = false)
     {
-        float velocityY = 10000.0f;
+        float lowestY = 10000.0f;
         Ball ball = null;
         foreach (Ball b in C_Ball.instance.ballList)
         {
-            if (b.transform.position.y < velocityY)
+            if (b.transform.position.y < lowestY)
             {
                 if(!includeItem)
                 {
                     if(b.GetItems() == Enum.Items.Normal)
                     {
-                        velocityY = b.transform.position.y;
+                        lowestY = b.transform.position.y;
                         ball = b;
                     }
                 }
                 else
                 {
-                    velocityY = b.transform.position.y;
+                    lowestY = b.transform.position.y;
                     ball = b;
                 }
             }
@@ -409,11 +409,11 @@ public class C_Grid : MonoBehaviour
 
     public void GetListUnHoldBallsAndUnHoldFromGridRecursive()
     {
-        List<GridCell> sameColors = GetListBottomEdge();
+        List<GridCell> bottomEdge = GetListBottomEdge();
 
         List<GridCell> listTemp = new List<GridCell>();
 
-        foreach (GridCell gc in sameColors)
+        foreach (GridCell gc in bottomEdge)
         {
             if (gc.Ball != null)
             {
@@ -439,7 +439,7 @@ public class C_Grid : MonoBehaviour
 
     void GetListChild(List<GridCell> list)
     {
-        List<GridCell> sameColors = new List<GridCell>();
+        List<GridCell> nextCells = new List<GridCell>();
 
         foreach (GridCell gc in list)
         {
@@ -454,18 +454,18 @@ public class C_Grid : MonoBehaviour
                         if (!list.Contains(neighborNeighbor) && !aliveBallList.Contains(neighborNeighbor.Ball))
                         {
                             aliveBallList.Add(neighborNeighbor.Ball);
-                            sameColors.Add(neighborNeighbor);
+                            nextCells.Add(neighborNeighbor);
                         }
                     }
                 }
             }
         }
 
-        if (sameColors.Count == 0)
+        if (nextCells.Count == 0)
         {
             return;
         }
-        GetListChild(sameColors);
+        GetListChild(nextCells);
     }
 
     private List<GridCell> GetParentBallsBasedCell(GridCell cell)
