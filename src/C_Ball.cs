@@ -25,7 +25,7 @@ public class C_Ball : MonoBehaviour
     WaitForSeconds waitSeconds2 = new WaitForSeconds(0.02f);
 
     WaitForSeconds splashWaitTime = new WaitForSeconds(0.2f);
-    WaitForSeconds verticalhWaitTime = new WaitForSeconds(0.4f);
+    WaitForSeconds verticalWaitTime = new WaitForSeconds(0.4f);
     WaitForSeconds pushDownTime = new WaitForSeconds(0.7f);
 
     private void Awake()
@@ -38,11 +38,11 @@ public class C_Ball : MonoBehaviour
         numberOfInitRow = level.GetInitRow();
         numberOfDiffColor = level.GetNumColor();
         int countBall = 0;
-        bool[][] temp = new bool[level.GetInitGridColumn()][];
+        bool[][] occupied = new bool[level.GetInitGridColumn()][];
 
         for (int i = 0; i < level.GetInitGridColumn(); i++)
         {
-            temp[i] = new bool[level.GetInitGridRow()];
+            occupied[i] = new bool[level.GetInitGridRow()];
         }
 
         C_Data.instance.MaximumY = (level.GetInitGridRow() / 2 + numberOfInitRow);
@@ -53,12 +53,12 @@ public class C_Ball : MonoBehaviour
             for (int x = 1; x < (level.GetInitGridColumn() - 2); x++)
             {
 
-                if (C_Grid.instance.IsValidGridPosition(x, y) && Random.Range(0, 100) < 50 && !temp[x][y])
+                if (C_Grid.instance.IsValidGridPosition(x, y) && Random.Range(0, 100) < 50 && !occupied[x][y])
                 {
                     Ball ball = InstantiateNewBall(RandomBallColor(numberOfDiffColor + 1), RandomItem());
                     ballList.Add(ball);
                     AssignBallToGrid(ball, x, y);
-                    temp[x][y] = true;
+                    occupied[x][y] = true;
                     ball.FixPosition();
                     countBall++;
                 }
@@ -86,13 +86,13 @@ public class C_Ball : MonoBehaviour
         if (C_Data.instance.Tutorial)
         {
             UI_Game.instance.ActiveTutorialUI();
-            List<GridCell> temp2 = C_Grid.instance.GetListTopOne();
-            for (int j = temp2.Count - 1; j > 0; j--)
+            List<GridCell> topRow = C_Grid.instance.GetListTopOne();
+            for (int j = topRow.Count - 1; j > 0; j--)
             {
-                if (temp2[j].Ball != null)
+                if (topRow[j].Ball != null)
                 {
                     UI_Game.instance.tutorialFinger.SetActive(true);
-                    UI_Game.instance.tutorialFinger.transform.parent = temp2[j].Ball.gameObject.transform;
+                    UI_Game.instance.tutorialFinger.transform.parent = topRow[j].Ball.gameObject.transform;
 
                     UI_Game.instance.tutorialFinger.transform.localPosition = new Vector3(0.84f,0.96f,1);
                     UI_Game.instance.tutorialFinger.transform.DOLocalMove( new Vector2(1.81f, 1.94f), 2).SetLoops(-1);
@@ -132,13 +132,13 @@ public class C_Ball : MonoBehaviour
 
     Enum.Items RandomItems()
     {
-        int temp = Random.Range(0, 100);
+        int rand = Random.Range(0, 100);
 
-        if (temp < 50)
+        if (rand < 50)
         {
             return Enum.Items.Rainbow;
         }
-        else if (temp < 100)
+        else if (rand < 100)
         {
             return Enum.Items.Splash;
         }
@@ -166,11 +166,11 @@ public class C_Ball : MonoBehaviour
         {
             ball.transform.localScale = new Vector3(0.9f, 0.9f, 1);
             ball.transform.localPosition = new Vector3(-1000, 0, 0);
-            Ball instance = ball.GetComponent<Ball>();
-            instance.SetBallColor(color);
-            instance.SetItems(item);
+            Ball newBall = ball.GetComponent<Ball>();
+            newBall.SetBallColor(color);
+            newBall.SetItems(item);
 
-            return instance;
+            return newBall;
         }
 
         return null;
@@ -213,19 +213,19 @@ public class C_Ball : MonoBehaviour
 
     public bool CollectRainbowExplodeList(Ball ball)
     {
-        List<GridCell> tempList = C_Grid.instance.GetListNeighborsSameColorRecursive(ball);
+        List<GridCell> listSameColors = C_Grid.instance.GetListNeighborsSameColorRecursive(ball);
 
-        bool check = tempList.Count >= 2;
-        if (check)
+        bool hasMatch = listSameColors.Count >= 2;
+        if (hasMatch)
         {
-            foreach (GridCell cell in tempList)
+            foreach (GridCell cell in listSameColors)
             {
                 if (!explodeList.Contains(cell))
                     explodeList.Add(cell);
             }
         }
 
-        return check;
+        return hasMatch;
     }
 
     public IEnumerator ExplodeRainbowBall(Ball ball)
@@ -295,7 +295,7 @@ public class C_Ball : MonoBehaviour
     {
         GridCell gc = ball.GetGridPosition();
         List<GridCell> listNeighbor = C_Grid.instance.GetNeighborCells(gc.X, gc.Y);
-        Ball temp = null;
+        Ball chainBall = null;
         listNeighbor.Add(gc);
 
         foreach (GridCell cell in listNeighbor)
@@ -315,11 +315,11 @@ public class C_Ball : MonoBehaviour
             {
                 if (cell.Ball.GetItems() == Enum.Items.Splash && cell != gc)
                 {
-                    temp = cell.Ball;
+                    chainBall = cell.Ball;
                 }
                 else if (cell.Ball.GetItems() == Enum.Items.Vertical)
                 {
-                    temp = cell.Ball;
+                    chainBall = cell.Ball;
                 }
                 else
                 {
@@ -332,17 +332,17 @@ public class C_Ball : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f * count + 0.1f);
 
-        if (temp != null)
+        if (chainBall != null)
         {
-            if (temp.GetItems() == Enum.Items.Splash)
+            if (chainBall.GetItems() == Enum.Items.Splash)
             {
-                temp.StartCoroutine(ExplodeSplash(temp, true));
+                chainBall.StartCoroutine(ExplodeSplash(chainBall, true));
                 yield return splashWaitTime;
             }
-            else if (temp.GetItems() == Enum.Items.Vertical)
+            else if (chainBall.GetItems() == Enum.Items.Vertical)
             {
-                temp.StartCoroutine(ExplodeVertical(temp, true));
-                yield return verticalhWaitTime;
+                chainBall.StartCoroutine(ExplodeVertical(chainBall, true));
+                yield return verticalWaitTime;
             }
         }
         if (!chain)
@@ -353,12 +353,12 @@ public class C_Ball : MonoBehaviour
 
     public IEnumerator ExplodeVertical(Ball ball, bool chain = false)
     {
-        List<Ball> ballList = C_Grid.instance.GetListSameHeightBallList(ball, false);
-        foreach (Ball temp in ballList)
+        List<Ball> rowBalls = C_Grid.instance.GetListSameHeightBallList(ball, false);
+        foreach (Ball rowBall in rowBalls)
         {
-            temp.StartCoroutine(temp.EffectExplodeBall());
+            rowBall.StartCoroutine(rowBall.EffectExplodeBall());
         }
-        yield return verticalhWaitTime;
+        yield return verticalWaitTime;
         if (!chain)
         {
             PushDown();
@@ -437,9 +437,9 @@ public class C_Ball : MonoBehaviour
         // 맨 아랫줄이 없는 경우
         if (checkCount == 0)
         {
-            List<Ball> temp = new List<Ball>();
-            temp.AddRange(ballList);
-            foreach (Ball ball in temp)
+            List<Ball> fallingBalls = new List<Ball>();
+            fallingBalls.AddRange(ballList);
+            foreach (Ball ball in fallingBalls)
             {
                 ball.StartCoroutine(ball.EffectFallingBall());
             }
@@ -469,9 +469,9 @@ public class C_Ball : MonoBehaviour
     {
         int count = 0;
         C_Grid.instance.GetListUnHoldBallsAndUnHoldFromGridRecursive();
-        foreach (Ball temp in ballList)
+        foreach (Ball other in ballList)
         {
-            if (!C_Grid.instance.aliveBallList.Contains(temp) && (temp != ball))
+            if (!C_Grid.instance.aliveBallList.Contains(other) && (other != ball))
             {
                 count++;
             }
@@ -539,25 +539,25 @@ public class C_Ball : MonoBehaviour
     private void MakeMoreBall()
     {
         List<GridCell> listBottom = C_Grid.instance.GetListBottom();
-        List<Ball> tempBall = new List<Ball>();
-        bool check = listBottom[0].Y % 2 == 0;
+        List<Ball> newBalls = new List<Ball>();
+        bool evenRow = listBottom[0].Y % 2 == 0;
         int count = 0;
-        bool check2 = false;
+        bool addItem = false;
 
         if (countPushDown % 8 == 0)
         {
-            check2 = true;
+            addItem = true;
         }
 
         foreach (GridCell bottom in listBottom)
         {
-            if (check)
+            if (evenRow)
             {
                 if (C_Grid.instance.IsOccupiedBall(bottom.X - 1, bottom.Y - 1) || C_Grid.instance.IsOccupiedBall(bottom.X, bottom.Y - 1))
                 {
                     if (!C_Grid.instance.IsOccupiedBall(bottom.X - 1, bottom.Y - 1) || !C_Grid.instance.IsOccupiedBall(bottom.X, bottom.Y - 1))
                     {
-                        tempBall.Add(MakeBall(bottom.X, bottom.Y));
+                        newBalls.Add(MakeBall(bottom.X, bottom.Y));
                         count++;
                     }
                 }
@@ -568,7 +568,7 @@ public class C_Ball : MonoBehaviour
                 {
                     if (!C_Grid.instance.IsOccupiedBall(bottom.X + 1, bottom.Y - 1) || !C_Grid.instance.IsOccupiedBall(bottom.X, bottom.Y - 1))
                     {
-                        tempBall.Add(MakeBall(bottom.X, bottom.Y));
+                        newBalls.Add(MakeBall(bottom.X, bottom.Y));
                         count++;
                     }
                 }
@@ -584,7 +584,7 @@ public class C_Ball : MonoBehaviour
 
                 if (listBottom[rand].Ball == null)
                 {
-                    tempBall.Add(MakeBall(listBottom[rand].X, listBottom[rand].Y));
+                    newBalls.Add(MakeBall(listBottom[rand].X, listBottom[rand].Y));
                     count++;
                     safe++;
 
@@ -597,10 +597,10 @@ public class C_Ball : MonoBehaviour
             }
         }
 
-        int ran = Random.Range(0, tempBall.Count);
-        if (check2)
+        int ran = Random.Range(0, newBalls.Count);
+        if (addItem)
         {
-            tempBall[ran].SetItems(RandomItems());
+            newBalls[ran].SetItems(RandomItems());
         }
     }
 
@@ -616,9 +616,9 @@ public class C_Ball : MonoBehaviour
 
     bool CheckDead()
     {
-        Ball temp = C_Grid.instance.FindHighestBallPosition(true);
-        List<Ball> ballList = C_Grid.instance.GetListSameHeightBallList(temp, true);
-        foreach (Ball ball in ballList)
+        Ball highestBall = C_Grid.instance.FindHighestBallPosition(true);
+        List<Ball> rowBalls = C_Grid.instance.GetListSameHeightBallList(highestBall, true);
+        foreach (Ball ball in rowBalls)
         {
             if (ball.GetItems() != Enum.Items.Normal)
             {
@@ -628,19 +628,19 @@ public class C_Ball : MonoBehaviour
                 }
             }
         }
-        temp = C_Grid.instance.FindHighestBallPosition(false);
-        if (temp != null)
+        highestBall = C_Grid.instance.FindHighestBallPosition(false);
+        if (highestBall != null)
         {
-            if (deadLine.position.y >= temp.transform.position.y)
+            if (deadLine.position.y >= highestBall.transform.position.y)
             {
                 C_Sound.instance.PlayGameEnd();
                 C_Game.instance.GameOver();
                 return true;
             }
-            else if (deadLine.position.y + 2 < temp.transform.position.y)
+            else if (deadLine.position.y + 2 < highestBall.transform.position.y)
             {
                 // 3칸 아래일때 사망경고 아웃라인
-                if (deadLine.position.y + 4 >= temp.transform.position.y)
+                if (deadLine.position.y + 4 >= highestBall.transform.position.y)
                 {
                     UI_Game.instance.DeadLineWarning();
 
@@ -656,8 +656,8 @@ public class C_Ball : MonoBehaviour
 
     public void ReGameBallRemove()
     {
-        List<GridCell> temp = C_Grid.instance.GetListTop();
-        foreach (GridCell c in temp)
+        List<GridCell> topCells = C_Grid.instance.GetListTop();
+        foreach (GridCell c in topCells)
         {
             if (c.Ball != null)
             {
@@ -675,12 +675,12 @@ public class C_Ball : MonoBehaviour
 
     public void CheckEdge()
     {
-        List<GridCell> temp = C_Grid.instance.GetListBottomEdge();
+        List<GridCell> bottomEdge = C_Grid.instance.GetListBottomEdge();
         foreach (Ball ball in ballList)
             ball.edge = false;
-        for (int i = 0; i < temp.Count; i++)
+        for (int i = 0; i < bottomEdge.Count; i++)
         {
-            Ball ball = temp[i].Ball;
+            Ball ball = bottomEdge[i].Ball;
             if (ball != null)
                 ball.edge = true;
         }
