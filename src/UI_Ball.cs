@@ -17,11 +17,11 @@ public class UI_Ball : Iui
         _rigidBody = GetComponent<Rigidbody2D>();
         spriteRenderer = GetComponent<SpriteRenderer>();
         int num = Random.Range(0, 5);
-        Color _colorRe = GetRandomColor(num);
-        Color _colorRe2 = new Color(_colorRe.r, _colorRe.g, _colorRe.b, 0);
+        Color color = GetRandomColor(num);
+        Color clearColor = new Color(color.r, color.g, color.b, 0);
         spriteRenderer.sprite = ballSprite[num];
-        trailRenderer.startColor = _colorRe;
-        trailRenderer.endColor = _colorRe2;
+        trailRenderer.startColor = color;
+        trailRenderer.endColor = clearColor;
         trailRenderer.sortingLayerName = "UNIT";
         trailRenderer.sortingOrder = 1;
     }
@@ -32,12 +32,12 @@ public class UI_Ball : Iui
         {
             _rigidBody.bodyType = RigidbodyType2D.Dynamic;
             _rigidBody.gravityScale = 10;
-            int a = Random.Range(0, 2);
-            if (a == 0)
+            int side = Random.Range(0, 2);
+            if (side == 0)
             {
                 _rigidBody.AddForce(new Vector3(Random.Range(0f, 1f), 1f).normalized * 1500);
             }
-            else if (a == 1)
+            else if (side == 1)
             {
                 _rigidBody.AddForce(new Vector3(Random.Range(-1f, 0f), 1f).normalized * 1500);
             }
@@ -60,42 +60,42 @@ public class UI_Ball : Iui
 
     Color GetRandomColor(int i)
     {
-        Color _color = Color.white;
+        Color color = Color.white;
 
 
         switch (i)
         {
             case 0:
-                _color = new Color32(230, 230, 230, 255);
+                color = new Color32(230, 230, 230, 255);
                 C_Touch.instance.whiteParticle.transform.position = gameObject.transform.position;
                 C_Touch.instance.whiteParticle.SetActive(true);
                 touchparticle = C_Touch.instance.whiteParticle;
                 break;
             case 1:
-                _color = new Color32(0, 88, 190, 255);
+                color = new Color32(0, 88, 190, 255);
                 C_Touch.instance.bluePaticle.transform.position = gameObject.transform.position;
                 C_Touch.instance.bluePaticle.SetActive(true);
                 touchparticle = C_Touch.instance.bluePaticle;
                 break;
             case 2:
-                _color = new Color32(199, 27, 86, 255);
+                color = new Color32(199, 27, 86, 255);
                 C_Touch.instance.pinkParticle.transform.position = gameObject.transform.position;
                 C_Touch.instance.pinkParticle.SetActive(true);
                 touchparticle = C_Touch.instance.pinkParticle;
                 break;
             case 3:
-                _color = new Color32(239, 193, 0, 255);
+                color = new Color32(239, 193, 0, 255);
                 C_Touch.instance.yellowParticle.transform.position = gameObject.transform.position;
                 C_Touch.instance.yellowParticle.SetActive(true);
                 touchparticle = C_Touch.instance.yellowParticle;
                 break;
             case 4:
-                _color = new Color32(137, 224, 0, 255);
+                color = new Color32(137, 224, 0, 255);
                 C_Touch.instance.greenParticle.transform.position = gameObject.transform.position;
                 C_Touch.instance.greenParticle.SetActive(true);
                 touchparticle = C_Touch.instance.greenParticle;
                 break;
         }
-        return _color;
+        return color;
     }
 }

@@ -9,13 +9,13 @@ public class Wall : MonoBehaviour
     void OnCollisionEnter2D(Collision2D col)
     {
         C_Sound.instance.PlayCrashWall();
-        float angleVelocit = Vector2.Angle(col.gameObject.GetComponent<Rigidbody2D>().velocity, Vector2.right);
+        float velocityAngle = Vector2.Angle(col.gameObject.GetComponent<Rigidbody2D>().velocity, Vector2.right);
 
-        if (angleVelocit < 180f && angleVelocit > 175)
+        if (velocityAngle < 180f && velocityAngle > 175)
         {
             C_Game.instance.wallCount++;
         }
-        else if (angleVelocit > 0 && angleVelocit < 5)
+        else if (velocityAngle > 0 && velocityAngle < 5)
         {
             C_Game.instance.wallCount++;
         }
@@ -38,9 +38,9 @@ public class Wall : MonoBehaviour
             }
         }
 
-        int dd = Random.Range(0, 2);
+        int side = Random.Range(0, 2);
         Camera.main.transform.DOKill();
-        if (dd == 0)
+        if (side == 0)
         {
             Camera.main.transform.DOMoveX(-0.2f, 0.1f).OnComplete(() =>
             {
