@@ -11,7 +11,7 @@ public class C_Controller : MonoBehaviour {
         C_InApp.instance.InitInApp();
         C_AD.instance.InitAD();
         C_GPGS.instance.InitGameService();
-        frameSetting.InitFameSetting();
+        frameSetting.InitFrameSetting();
         StartCoroutine(SetResolution());
 	}
 

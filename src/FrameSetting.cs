@@ -4,7 +4,7 @@ public class FrameSetting : MonoBehaviour {
 
     public float targetRatio = 0.5625f;  // 16:9
 
-    public void InitFameSetting()
+    public void InitFrameSetting()
     {
         Application.targetFrameRate = 60;
 
