@@ -6,6 +6,5 @@ public class SuperParticle : MonoBehaviour {
     {
         angle = Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg + 90f;
         transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-        transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
     }
 }
