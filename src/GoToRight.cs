@@ -12,7 +12,7 @@ public class GoToRight : MonoBehaviour
     public SpriteRenderer sr;
 
     private Coroutine c;
-    private WaitForSeconds ws2 = new WaitForSeconds(5f);
+    private WaitForSeconds ws = new WaitForSeconds(5f);
 
     void Awake()
     {
@@ -31,7 +31,7 @@ public class GoToRight : MonoBehaviour
     {
         while (true)
         {
-            yield return ws2;
+            yield return ws;
             sr.DOFade(1, 0);
             tr.time = 0.5f;
             this.transform.position = new Vector3(-5.38f, 5.14f, -1);
@@ -39,7 +39,7 @@ public class GoToRight : MonoBehaviour
             // The fades run after the move finishes, and the second wait gives a full cycle of
             // about 10 s.
             transform.DOMoveX(5.38f, 0.8f).OnComplete(() => { tr.DOTime(0, 0.4f);  sr.DOFade(0, 0.4f); });
-            yield return ws2;
+            yield return ws;
         }
     }
 
